@@ -197,7 +197,7 @@ namespace Solrivan
 			axWindowsMediaPlayer1.Show();
 			
 			// SQL CONNECTION PARAMETERS 
-			String connection = "server=203.0.113.10;database=channeldb;user id=YOUR_DB_USER;password=YOUR_DB_PASSWORD;Trusted_Connection=no;connection timeout=30";
+			String connection = System.Configuration.ConfigurationManager.ConnectionStrings["channeldb"].ConnectionString;
 
 			SqlConnection conn = new SqlConnection(connection);
 			DataSet ds = new DataSet();
@@ -885,7 +885,7 @@ namespace Solrivan
 			String stationname = treeView1.SelectedNode.ToString();
 			stationname = stationname.Replace("TreeNode: ","");
 			String stationfile = treeView1.SelectedNode.Tag.ToString();
-			String connection = "server=203.0.113.10;database=channeldb;user id=YOUR_DB_USER;password=YOUR_DB_PASSWORD;Trusted_Connection=no;connection timeout=30";
+			String connection = System.Configuration.ConfigurationManager.ConnectionStrings["channeldb"].ConnectionString;
 			SqlConnection conn = new SqlConnection(connection);
 			conn.Open();
 
