@@ -838,7 +838,10 @@ namespace Solrivan
 						webBrowser1.Navigate("about:blank");
 
 						HtmlDocument doc = webBrowser1.Document;
-						doc.Write(String.Empty);
+						if (doc != null)
+						{
+							doc.Write(String.Empty);
+						}
 						webBrowser1.AllowNavigation = true;
 						webBrowser1.DocumentText = properties.ToString();
 						

@@ -142,6 +142,7 @@ namespace Solrivan.Tests
 			this.tree.SelectedNode = this.Node("News", "Web News");
 			Assert.IsFalse(this.Find("axWindowsMediaPlayer1").Visible);
 			Assert.IsTrue(this.Find("webBrowser1").Visible);
+			Assert.IsTrue(((WebBrowser)this.Find("webBrowser1")).AllowNavigation, "the snippet is handed on though the browser has no document yet");
 
 			this.tree.SelectedNode = this.Node("News", "Euronews");
 			Assert.IsTrue(this.Find("axWindowsMediaPlayer1").Visible);
