@@ -796,7 +796,7 @@ namespace Solrivan
 					MessageBox.Show("Solrivan Version 1.0.2 - All rights reserved. Free updates and new channels available at http://www.tvplayer.example - contact @ admin@tvplayer.example");
 				}
 
-				else if( e.Node.Tag.ToString() != null ) 
+				else if( e.Node.Tag != null ) 
 					{ 
 					String properties = e.Node.Tag.ToString();
 					
