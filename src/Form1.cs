@@ -926,12 +926,22 @@ namespace Solrivan
 
 		private void button2_Click(object sender, System.EventArgs e)
 		{
+			if (treeView1.SelectedNode == null)
+			{
+				return;
+			}
+
 			Form2 frm2 = new Form2(treeView1.SelectedNode.ToString(),"TWITTER");
 			frm2.Show();
 		}
 
 		private void button3_Click(object sender, System.EventArgs e)
 		{
+			if (treeView1.SelectedNode == null)
+			{
+				return;
+			}
+
 			Form2 frm2 = new Form2(treeView1.SelectedNode.ToString(),"FACEBOOK");
 		
 			frm2.Show();
