@@ -304,7 +304,7 @@ namespace Solrivan
 			// MOVIES TV CHANNELS
 			//*************************
 			TreeNode tvnodemv = treeView1.Nodes.Add("Movie Channels");
-			tvnodenews.ImageIndex = 0;
+			tvnodemv.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter damv = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'Movies' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -334,7 +334,7 @@ namespace Solrivan
 			// MOVIES TV CHANNELS HDTV
 			//*************************
 			TreeNode tvnodemvhdtv = treeView1.Nodes.Add("Movies HDTV");
-			tvnodenews.ImageIndex = 0;
+			tvnodemvhdtv.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter damvhdtv = new SqlDataAdapter("SELECT  NAME,STREAMFILE FROM TVS WHERE NETONLY = 'MOVIESJUSTIN' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -365,7 +365,7 @@ namespace Solrivan
 			// TV SHOWS / CHANNELS
 			//*************************
 			TreeNode tvnodetvshows = treeView1.Nodes.Add("TV Shows");
-			tvnodenews.ImageIndex = 0;
+			tvnodetvshows.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter datv = new SqlDataAdapter("SELECT  NAME,STREAMFILE FROM TVS WHERE NETONLY = 'TVSHOWS' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -395,7 +395,7 @@ namespace Solrivan
 			// HULU / TV FILMS
 			//*************************
 			TreeNode tvnodehulu = treeView1.Nodes.Add("Feature Films");
-			tvnodenews.ImageIndex = 0;
+			tvnodehulu.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter dahulu = new SqlDataAdapter("SELECT  NAME,STREAMFILE FROM TVS WHERE NETONLY = 'MOVIESHULU' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -425,7 +425,7 @@ namespace Solrivan
 			// NEWS CHANNELS
 			//*************************
 			TreeNode tvnodenewsl = treeView1.Nodes.Add("News");
-			tvnodenews.ImageIndex = 0;
+			tvnodenewsl.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter danewsl = new SqlDataAdapter("SELECT  NAME, STREAMFILE FROM TVS WHERE NETONLY = 'NEWSCHANNEL' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -455,7 +455,7 @@ namespace Solrivan
 			// SPORTS TV CHANNELS
 			//*************************
 			TreeNode tvnodespol = treeView1.Nodes.Add("Sports");
-			tvnodenews.ImageIndex = 0;
+			tvnodespol.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter daspol = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'SPORTS' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -485,7 +485,7 @@ namespace Solrivan
 			// ENTERTAINMENT
 			//*************************
 			TreeNode tvnodeenter = treeView1.Nodes.Add("Entertainment");
-			tvnodenews.ImageIndex = 0;
+			tvnodeenter.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter daenter = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'Entertainment' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -514,7 +514,7 @@ namespace Solrivan
 			// KIDS TV
 			//*************************
 			TreeNode tvnodekids = treeView1.Nodes.Add("Kids TV");
-			tvnodenews.ImageIndex = 0;
+			tvnodekids.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter dakids = new SqlDataAdapter("SELECT  NAME, STREAMFILE FROM TVS WHERE NETONLY = 'KIDS' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -545,7 +545,7 @@ namespace Solrivan
 			// MUSIC TV CHANNELS
 			//*************************
 			TreeNode tvnodemusic = treeView1.Nodes.Add("Music");
-			tvnodenews.ImageIndex = 0;
+			tvnodemusic.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter damusic = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'MUSIC' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -575,7 +575,7 @@ namespace Solrivan
 			// DOCUMENTARIES TV
 			//*************************
 			TreeNode tvnodedoc = treeView1.Nodes.Add("Documentaries");
-			tvnodenews.ImageIndex = 0;
+			tvnodedoc.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter dadoc = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'DOCUMENTARIES' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -605,7 +605,7 @@ namespace Solrivan
 			// EDUCATIONAL TV
 			//*************************
 			TreeNode tvnodedu = treeView1.Nodes.Add("Educational");
-			tvnodenews.ImageIndex = 0;
+			tvnodedu.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter dadu = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'EDUCATIONAL' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -635,7 +635,7 @@ namespace Solrivan
 			// SHOPPING
 			//*************************
 			TreeNode tvnodeshop = treeView1.Nodes.Add("Shopping");
-			tvnodenews.ImageIndex = 0;
+			tvnodeshop.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter dashop = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'EDUCATIONAL' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -665,7 +665,7 @@ namespace Solrivan
 			// RELIGIOUS TV
 			//*************************
 			TreeNode tvnoderel = treeView1.Nodes.Add("Religious TV");
-			tvnodenews.ImageIndex = 0;
+			tvnoderel.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter darel = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'RELIGIOUS' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -695,7 +695,7 @@ namespace Solrivan
 			// LIFESTYLE TV
 			//*************************
 			TreeNode tvnodeliv = treeView1.Nodes.Add("Lifestyle Channels");
-			tvnodenews.ImageIndex = 0;
+			tvnodeliv.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter daliv = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'Lifestyle' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
@@ -725,7 +725,7 @@ namespace Solrivan
 			// OTHERS TV
 			//*************************
 			TreeNode tvnodeoth = treeView1.Nodes.Add("Others/Cams");
-			tvnodenews.ImageIndex = 0;
+			tvnodeoth.ImageIndex = 0;
 
 			ds = new DataSet();
 			SqlDataAdapter daoth = new SqlDataAdapter("SELECT NAME, STREAMFILE FROM TVS WHERE NETONLY = 'OTHERS' and status = 'on' and tvtype = 'Media Player' Order by Name", conn);
