@@ -817,10 +817,9 @@ namespace Solrivan
 						axWindowsMediaPlayer1.close();
 						if (webBrowser1.IsDisposed)
 						{
-							webBrowser1 = (WebBrowser)Activator.CreateInstance(typeof(WebBrowser));
+							webBrowser1 = new WebBrowser();
 							
-							webBrowser1.Anchor = ((System.Windows.Forms.AnchorStyles)
-								(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
+							webBrowser1.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 							webBrowser1.Location = new System.Drawing.Point(182, 12);
 							webBrowser1.MinimumSize = new System.Drawing.Size(20, 20);
 							webBrowser1.Name = "webBrowser1";
