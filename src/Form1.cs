@@ -842,7 +842,7 @@ namespace Solrivan
 							doc.Write(String.Empty);
 						}
 						webBrowser1.AllowNavigation = true;
-						webBrowser1.DocumentText = properties.ToString();
+						webBrowser1.DocumentText = properties;
 						
 					}
 					else if (position == -1)
@@ -895,9 +895,9 @@ namespace Solrivan
 
 			cmd.CommandText = "INSERT INTO REPORTSTATION VALUES( @NAME, @STATIONID, @DATETIME )";
 
-			cmd.Parameters.AddWithValue("@NAME", stationname.ToString());
-			cmd.Parameters.AddWithValue("@STATIONID", stationfile.ToString());
-			cmd.Parameters.AddWithValue("@DATETIME", datetimeresult.ToString());
+			cmd.Parameters.AddWithValue("@NAME", stationname);
+			cmd.Parameters.AddWithValue("@STATIONID", stationfile);
+			cmd.Parameters.AddWithValue("@DATETIME", datetimeresult);
 			         
 
 			try
