@@ -803,7 +803,6 @@ namespace Solrivan
 					position = properties.IndexOf(".swf",0);
 					
 					position2 = properties.IndexOf("<object", 0);
-					position = properties.IndexOf(".swf",0);
 						
 					position2 = properties.IndexOf("</object>",0);
 					if (position2 == -1) 
