@@ -788,8 +788,8 @@ namespace Solrivan
 		{	
 			try
 			{
-				int position = 0;
-				int position2 = 0;
+				int swfposition = 0;
+				int tagposition = 0;
 
 				if (treeView1.SelectedNode.ToString() == "TreeNode: About")
 				{
@@ -798,19 +798,19 @@ namespace Solrivan
 
 				else if( e.Node.Tag != null ) 
 					{ 
-					String properties = e.Node.Tag.ToString();
+					String streamfile = e.Node.Tag.ToString();
 					
-					position = properties.IndexOf(".swf",0);
+					swfposition = streamfile.IndexOf(".swf",0);
 					
-					position2 = properties.IndexOf("<object", 0);
+					tagposition = streamfile.IndexOf("<object", 0);
 						
-					position2 = properties.IndexOf("</object>",0);
-					if (position2 == -1) 
+					tagposition = streamfile.IndexOf("</object>",0);
+					if (tagposition == -1) 
 					{
-						position2 = properties.IndexOf("</iframe>", 0);
+						tagposition = streamfile.IndexOf("</iframe>", 0);
 					}
 
-					if (position2 > 0)
+					if (tagposition > 0)
 					{
 						axWindowsMediaPlayer1.Hide();
 						axWindowsMediaPlayer1.close();
@@ -841,10 +841,10 @@ namespace Solrivan
 							doc.Write(String.Empty);
 						}
 						webBrowser1.AllowNavigation = true;
-						webBrowser1.DocumentText = properties;
+						webBrowser1.DocumentText = streamfile;
 						
 					}
-					else if (position == -1)
+					else if (swfposition == -1)
 					{
 						
 						if (!(webBrowser1.IsDisposed)&&!(webBrowser1.Document==null))
