@@ -879,9 +879,9 @@ namespace Solrivan
 				return;
 			}
 		
-			DateTime datetimestring = DateTime.Now;
+			DateTime datetimenow = DateTime.Now;
 			
-			String datetimeresult = String.Format("{0:d/M/yyyy HH:mm:ss}", datetimestring);
+			String datetimeresult = String.Format("{0:d/M/yyyy HH:mm:ss}", datetimenow);
 						
 			String stationname = treeView1.SelectedNode.ToString();
 			stationname = stationname.Replace("TreeNode: ","");
