@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace Solrivan.Tests
 {
 	/// <summary>
-	/// Each job of Form1, run as Program runs it, on the SQL Server stand-in that App.config names.
+	/// Each feature of Form1, run as Program runs it, on the SQL Server stand-in that App.config names.
 	/// </summary>
 	[TestFixture, RequiresSTA]
 	public class Form1Tests
